@@ -24,6 +24,7 @@ public class GestorMusicaScript : MonoBehaviour
         
         // ajustamos el volumen en caso de que por u otra razón se haya modificado
         audioSrc.volume = 0.08f;
+        PlayMusica(); // reproducimos la música del menú principal
     }
 
     // Update is called once per frame
