@@ -76,7 +76,7 @@ public static class Program
 
     private static void Clic(string nombre)
     {
-        foreach (MonoBehaviour script in Engine.sceneScripts)
+        foreach (MonoBehaviour script in Engine.scripts)
         {
             MethodInfo metodo = script.GetType().GetMethod(nombre, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
             if (metodo == null || !script.gameObject.activeInHierarchy) continue;
@@ -104,16 +104,16 @@ public static class Program
         }
         if (vidas.Length > 0)
         {
-            pantalla += " vidas=" + vidas.Count(v => v && v.activeInHierarchy);
+            pantalla += " vidas=" + vidas.Count(v => v.activeInHierarchy);
         }
-        foreach (GameObject objeto in Engine.sceneObjects)
+        foreach (GameObject objeto in Engine.objects)
         {
             Text texto = objeto.GetComponent<Text>();
             if (texto != null && texto.text != null && objeto.activeInHierarchy) pantalla += " \"" + texto.text + "\"";
         }
         foreach (GameObject panel in paneles)
         {
-            if (panel && panel.activeInHierarchy) pantalla += " [" + panel.name + "]";
+            if (panel.activeInHierarchy) pantalla += " [" + panel.name + "]";
         }
         return pantalla;
     }

@@ -30,7 +30,7 @@ public class JuegoTests
         Program.Linea("");
     }
 
-    private static GameObject Buscar(string nombre) { return Engine.sceneObjects.FirstOrDefault(o => o.name == nombre); }
+    private static GameObject Buscar(string nombre) { return Engine.objects.FirstOrDefault(o => o.name == nombre); }
 
     private static T De<T>(string nombre) where T : Component { return Buscar(nombre).GetComponent<T>(); }
 
@@ -55,6 +55,15 @@ public class JuegoTests
         Mover("Gato", Posicion(enemigo).x - 0.9f, Posicion(enemigo).y);
         De<Rigidbody2D>("Gato").velocity = new Vector2(0, 0);
         Program.Linea("");
+    }
+    // El juego acabó: sonó MiauEcho, el gato ya no está, el puntaje y el tiempo se ocultaron y se ve el fin del juego.
+    private void JuegoAcabado()
+    {
+        Assert.Contains("♪ MiauEcho 0.08", consola.ToString());
+        Assert.Null(Buscar("Gato"));
+        Assert.False(Visible("Puntaje"));
+        Assert.False(Visible("Tiempo"));
+        Assert.True(Visible("PanelGameOver"));
     }
     #endregion
 
@@ -170,11 +179,7 @@ public class JuegoTests
         Program.Linea("60");
         Tocar("Minion");
         Assert.Equal(0, Vidas());
-        Assert.Contains("♪ MiauEcho 0.08", consola.ToString());
-        Assert.False(Visible("Puntaje"));
-        Assert.False(Visible("Tiempo"));
-        Assert.Null(Buscar("Gato"));
-        Assert.True(Visible("PanelGameOver"));
+        JuegoAcabado();
     }
 
     [Fact]
@@ -183,9 +188,8 @@ public class JuegoTests
         Cargar("Nivel1");
         Mover("Gato", 55, 0.5f);
         Hasta(() => !Buscar("Gato"));
-        Assert.Contains("♪ MiauEcho 0.08", consola.ToString());
         Assert.Equal(0, Vidas());
-        Assert.True(Visible("PanelGameOver"));
+        JuegoAcabado();
     }
 
     [Fact]
@@ -257,10 +261,7 @@ public class JuegoTests
         Assert.Equal("1980", De<Text>("Tiempo").text);
         Hasta(() => !Buscar("Gato"), "", 11000);
         Assert.Equal("0", De<Text>("Tiempo").text);
-        Assert.Contains("♪ MiauEcho 0.08", consola.ToString());
-        Assert.False(Visible("Puntaje"));
-        Assert.False(Visible("Tiempo"));
-        Assert.True(Visible("PanelGameOver"));
+        JuegoAcabado();
     }
 
     [Fact]

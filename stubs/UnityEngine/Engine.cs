@@ -10,8 +10,9 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
+        // The scene's objects and scripts, in creation order; the host reads them.
+        public static readonly List<GameObject> objects = new List<GameObject>();
+        public static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
@@ -22,10 +23,6 @@ namespace UnityEngine
             public IEnumerator routine;
             public float resumeAt;
         }
-
-        // The scene's objects and scripts, in creation order, for the host to read.
-        public static IReadOnlyList<GameObject> sceneObjects => objects;
-        public static IReadOnlyList<MonoBehaviour> sceneScripts => scripts;
 
         public static void Frame()
         {
@@ -106,7 +103,7 @@ namespace UnityEngine
             }
             try
             {
-                method?.Invoke(script, method.GetParameters().Length == 0 ? null : arguments);
+                method?.Invoke(script, arguments);
             }
             catch (TargetInvocationException e)
             {
