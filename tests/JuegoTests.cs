@@ -56,6 +56,7 @@ public class JuegoTests
         De<Rigidbody2D>("Gato").velocity = new Vector2(0, 0);
         Program.Linea("");
     }
+
     // El juego acabó: sonó MiauEcho, el gato ya no está, el puntaje y el tiempo se ocultaron y se ve el fin del juego.
     private void JuegoAcabado()
     {
@@ -65,6 +66,7 @@ public class JuegoTests
         Assert.False(Visible("Tiempo"));
         Assert.True(Visible("PanelGameOver"));
     }
+
     #endregion
 
     #region trabajos
