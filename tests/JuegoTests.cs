@@ -57,6 +57,15 @@ public class JuegoTests
         Program.Linea("");
     }
 
+    // El gato camina hasta juntar esas galletas, salta a la orilla de la salida y entra en ella.
+    private static void LlegarALaSalida(int galletas)
+    {
+        Cargar("Nivel1");
+        Hasta(() => PuntajeScript.puntaje == galletas, "RightArrow");
+        Mover("Gato", 38, 0.5f);
+        Hasta(() => Visible("PanelPasoNivel"), "RightArrow");
+    }
+
     // El juego acabó: sonó MiauEcho, el gato ya no está, el puntaje y el tiempo se ocultaron y se ve el fin del juego.
     private void JuegoAcabado()
     {
@@ -230,10 +239,7 @@ public class JuegoTests
     [Fact]
     public void Salida_con_pocas_galletas_dice_cuantas_faltan_y_se_oculta()
     {
-        Cargar("Nivel1");
-        Hasta(() => PuntajeScript.puntaje == 1, "RightArrow");
-        Mover("Gato", 38, 0.5f);
-        Hasta(() => Visible("PanelPasoNivel"), "RightArrow");
+        LlegarALaSalida(1);
         Assert.Equal("Necesitas 2 Galletas para viajar", De<Text>("LetreroPasoNivel").text);
         Program.Linea("240");
         Assert.True(Visible("PanelPasoNivel"));
@@ -244,10 +250,7 @@ public class JuegoTests
     [Fact]
     public void Salida_con_las_galletas_lleva_al_nivel3()
     {
-        Cargar("Nivel1");
-        Hasta(() => PuntajeScript.puntaje == 3, "RightArrow");
-        Mover("Gato", 38, 0.5f);
-        Hasta(() => Visible("PanelPasoNivel"), "RightArrow");
+        LlegarALaSalida(3);
         Assert.Equal("Estamos listos para viajar!", De<Text>("LetreroPasoNivel").text);
         Program.Linea("95");
         Assert.Equal("Nivel1", SceneManager.activeScene);
