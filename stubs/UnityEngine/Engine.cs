@@ -50,7 +50,7 @@ namespace UnityEngine
                     coroutines.Remove(coroutine);
             }
             SendAll("LateUpdate");
-            foreach (Object obj in destroyQueue.ToArray())
+            foreach (Object obj in destroyQueue)
                 if (obj is GameObject gameObject) Remove(gameObject);
             destroyQueue.Clear();
             SceneManager.LoadPending();
