@@ -251,14 +251,14 @@ public static class Program
         GameObject humo = Crear("Humo", 22, 0.5f);
         humo.AddComponent<Animator>();
         MuerteScript humoMuerte = Poner(humo.AddComponent<MuerteScript>(), ("MonstruoSeguido", pinguier));
-        Poner(pinguier.AddComponent<MinionNewScript>(), ("moveSpeed", 1.5f), ("moveRangeLeft", 20f),
-            ("moveRangeRight", 24f), ("HumoMuerte", humoMuerte));
+        Poner(pinguier.AddComponent<MinionNewScript>(), ("moveSpeed", 1.5f), ("moveRangeLeft", 2f),
+            ("moveRangeRight", 2f), ("HumoMuerte", humoMuerte));
 
         GameObject viggie = Crear("Viggie", 30, 2);
         viggie.tag = "Viggie";
         Cuerpo(viggie, 0);
         Caja(viggie, 1, 1);
-        Poner(viggie.AddComponent<ViggieScript>(), ("moveSpeed", 1.5f), ("moveRangeDown", 0.8f), ("moveRangeUp", 4f));
+        Poner(viggie.AddComponent<ViggieScript>(), ("moveSpeed", 1.5f), ("moveRangeDown", 1.2f), ("moveRangeUp", 2f));
 
         GameObject transporte = Crear("Transporte", 40, 1.1f);
         Caja(transporte, 1, 2, true);

@@ -47,12 +47,12 @@ public class MinionNewScript : MonoBehaviour
     {
         // The direction flips only once the minion has gone past a limit, so it overshoots
         // slightly before turning back.
-        if (transform.position.x < moveRangeLeft) { // se compara la posición actual en x con el límite izquierdo del minion
+        if (transform.position.x < initPos - moveRangeLeft) { // se compara la posición actual en x con el límite izquierdo del minion
             //Invertir la dirección de movimiento inmediatamente si se está pasando el rango de movimiento a la izquierda del pingüier
             dirX = 1; // el pingüier se devuelve y se mueve hacia la derecha nuevamente
         }
         else{
-            if (transform.position.x > moveRangeRight) { // se compara la posición actual en x con el límite derecho del minion
+            if (transform.position.x > initPos + moveRangeRight) { // se compara la posición actual en x con el límite derecho del minion
                 //Invertir la dirección de movimiento inmediatamente si se está pasando el rango de movimiento a la derecha del pingüier
                 dirX = -1; // se le indica al pingüier que debe comenzar a moverse hacia la izquierda
             }

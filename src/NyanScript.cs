@@ -135,7 +135,7 @@ public class NyanScript : MonoBehaviour
             // Horizontal speed is reversed and vertical set to 6.5, then the same vector is
             // applied again as an impulse, so the bounce is the sum of both.
             nyanRB.velocity = new Vector2(-nyanRB.velocity.x, 6.5f); // cambiar la velocidad para que el salto siempre sea el mismo indiferente de la velocidad en x
-            nyanRB.AddForce(new Vector2(-nyanRB.velocity.x, 6.5f), ForceMode2D.Impulse); //ForceMode2d.Impulse a la velocida de la actualización de un frame inmediatamente
+            nyanRB.AddForce(new Vector2(nyanRB.velocity.x, 6.5f), ForceMode2D.Impulse); //ForceMode2d.Impulse a la velocida de la actualización de un frame inmediatamente
             enSuelo = false; // actualizar la variable porque estoy en el aire
 
             enSuelo = Physics2D.OverlapCircle(chequearSuelo.position,chequearRadioSuelo,capaSuelo ); // después de saltar comprueba si estoy sobre alguna plataforma (da falso)

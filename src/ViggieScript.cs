@@ -27,12 +27,12 @@ public class ViggieScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // moveRangeDown and moveRangeUp are world y limits, not offsets from initPos.
-        if (transform.position.y < moveRangeDown) { // la pos actual es menor al límite inferior, se debe cambiar la dirección de movimiento
+        // moveRangeDown and moveRangeUp are distances below and above initPos.
+        if (transform.position.y < initPos - moveRangeDown) { // la pos actual es menor al límite inferior, se debe cambiar la dirección de movimiento
             this.dirY = 1; // viene hacia arriba
         }
         else{
-            if (transform.position.y > moveRangeUp) { // comprueba que su posición no está llegando demasiado arriba
+            if (transform.position.y > initPos + moveRangeUp) { // comprueba que su posición no está llegando demasiado arriba
                 this.dirY = -1;
             }
             

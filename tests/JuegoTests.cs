@@ -267,6 +267,13 @@ public class JuegoTests
         Hasta(() => !Buscar("Gato"), "", 11000);
         Assert.Equal("0", De<Text>("Tiempo").text);
         JuegoAcabado();
+        // un frame largo que salta el cero también acaba el juego
+        Program.Linea("click Restart");
+        Program.Linea("");
+        consola.GetStringBuilder().Clear();
+        Time.time += 200.1f;
+        Program.Linea("2");
+        JuegoAcabado();
     }
 
     [Fact]
