@@ -47,13 +47,15 @@ public class TimerScript : MonoBehaviour
         // The remaining tenths: with 2000 and 12.3 s elapsed the label shows "1877".
         milisegundos = (limTiempo - int.Parse(milisegundos, System.Globalization.NumberStyles.AllowThousands, new System.Globalization.CultureInfo("en-au"))).ToString(); // resta de timepos con asingación de tipo en string para la muestra de tiempo en pantalla
 
-        if (0 <= int.Parse(milisegundos, System.Globalization.NumberStyles.AllowThousands | System.Globalization.NumberStyles.AllowLeadingSign, new System.Globalization.CultureInfo("en-au"))){ // comprueba si milisegundos es mayor a 0, significa que aún existe oportunidad de seguir jugando
+        int restante = int.Parse(milisegundos, System.Globalization.NumberStyles.AllowThousands | System.Globalization.NumberStyles.AllowLeadingSign, new System.Globalization.CultureInfo("en-au")); // décimas que quedan, negativas si un frame largo pasó el cero
+
+        if (0 <= restante){ // comprueba si milisegundos es mayor a 0, significa que aún existe oportunidad de seguir jugando
             timerText.text = milisegundos; // mostrar los segundos en el texto actualizado en cada iteración
         }
 
         // The game ends once the countdown is at zero or below, even when a long frame skips
         // zero, and only while the cat is still there, so it ends a single time.
-        if (int.Parse(milisegundos, System.Globalization.NumberStyles.AllowThousands | System.Globalization.NumberStyles.AllowLeadingSign, new System.Globalization.CultureInfo("en-au")) <= 0 && Nyan)  // cuando se acaba el tiempo se cambia el estado del juego
+        if (restante <= 0 && Nyan)  // cuando se acaba el tiempo se cambia el estado del juego
         {
             GameOver();
         }
