@@ -42,15 +42,13 @@ public class TimerScript : MonoBehaviour
         float t = Time.time - startTime; // comprobar el tiempo que ha transcurrido en el juego
 
         // Elapsed time at one decimal with the dot dropped gives tenths: 12.3 s becomes "123".
-        string milisegundos = t.ToString("f1", System.Globalization.CultureInfo.InvariantCulture).Replace(".",""); // variable de tipo string que maneja los milisegundos para el timer
+        string decimas = t.ToString("f1", System.Globalization.CultureInfo.InvariantCulture).Replace(".",""); // variable de tipo string que maneja las décimas para el timer
 
         // The remaining tenths: with 2000 and 12.3 s elapsed the label shows "1877".
-        milisegundos = (limTiempo - int.Parse(milisegundos, System.Globalization.NumberStyles.AllowThousands, new System.Globalization.CultureInfo("en-au"))).ToString(); // resta de timepos con asingación de tipo en string para la muestra de tiempo en pantalla
+        int restante = limTiempo - int.Parse(decimas, System.Globalization.NumberStyles.AllowThousands, new System.Globalization.CultureInfo("en-au")); // resta de timepos: décimas que quedan, negativas si un frame largo pasó el cero
 
-        int restante = int.Parse(milisegundos, System.Globalization.NumberStyles.AllowThousands | System.Globalization.NumberStyles.AllowLeadingSign, new System.Globalization.CultureInfo("en-au")); // décimas que quedan, negativas si un frame largo pasó el cero
-
-        if (0 <= restante){ // comprueba si milisegundos es mayor a 0, significa que aún existe oportunidad de seguir jugando
-            timerText.text = milisegundos; // mostrar los segundos en el texto actualizado en cada iteración
+        if (0 <= restante){ // comprueba si restante es mayor a 0, significa que aún existe oportunidad de seguir jugando
+            timerText.text = restante.ToString(); // mostrar los segundos en el texto actualizado en cada iteración
         }
 
         // The game ends once the countdown is at zero or below, even when a long frame skips
