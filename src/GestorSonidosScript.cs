@@ -66,11 +66,11 @@ public class GestorSonidosScript : MonoBehaviour
                 audioSrc.volume = 0.08f;
                 audioSrc.PlayOneShot(sonidoMuerteGato);
                 break;
-            // A name not listed here plays nothing.
             case "restart":
                 audioSrc.volume = 0.08f;
                 audioSrc.PlayOneShot(sonidoRestartGato);
                 break;
+            // A name not listed here plays nothing.
         }
     }
 
